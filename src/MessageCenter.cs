@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+
+namespace DB3APIUS
+{
+    /// <summary>
+    /// Process-wide log writer to &lt;BaseDirectory&gt;\Log\traces.log. The Log folder must already
+    /// exist, or the constructor throws on File.Create.
+    /// </summary>
+    internal class MessageCenter
+    {
+        private static readonly object _lock = new object();
+        
+        public bool LOG_OFF = false;
+        private static MessageCenter objMessageCenter=null;
+        /// <summary>
+        /// The lazy singleton is not locked. The first call can come from the caller or from the
+        /// sender thread.
+        /// </summary>
+        public static MessageCenter getInstance(){
+            if(objMessageCenter == null) {
+                objMessageCenter = new MessageCenter();
+            }
+            return objMessageCenter;
+        }
+
+        //默认log文件名
+        private string lastLogFileName = "";
+
+        private string appName = "Log";
+
+        private string filename = "";
+
+        /// <summary>
+        /// Only creates the file if it is missing. Existing content is kept, because Log always
+        /// appends.
+        /// </summary>
+        public MessageCenter()
+        {
+            //log文件名
+            lastLogFileName = "traces.log";
+
+            //初始化日志文件名
+            filename = AppDomain.CurrentDomain.BaseDirectory + @"\" + appName + @"\" + lastLogFileName;
+
+            //文件锁
+            lock (_lock)
+            {
+                //如果当前日志文件不存在，则创建
+                if (!File.Exists(filename))
+                {
+                    // Close is called right away so the handle is released before Log reopens the
+                    // file in append mode.
+                    File.Create(filename).Close();
+                }
+            }
+        }
+        /// <summary>
+        /// Opens, appends one line and closes on every call. The shared lock keeps lines from
+        /// different threads from interleaving. {0:u} gives a sortable local time stamp.
+        /// </summary>
+        public void Log(string tag, string message)
+        {
+            // Checked outside the lock, so a switch from another thread takes effect on the next
+            // call.
+            if (LOG_OFF == true)
+            {
+                return;
+            }
+            //文件锁
+            lock (_lock)
+            {
+
+                //打开或者创建日志文件
+                //默认在文件尾部添加内容
+                StreamWriter sw = new StreamWriter(filename, true);
+
+                //写入相关内容
+                sw.WriteLine(String.Format("{0:u} {1} {2}", DateTime.Now, tag, message));
+
+                //刷新
+                sw.Flush();
+
+                //关闭流
+                sw.Close();
+            }
+        }
+    }
+}
