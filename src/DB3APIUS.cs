@@ -566,13 +566,6 @@ if(isFirstElement)
     {
     
     	  
-    	/// <summary>
-    	/// This list lives as long as the Util instance and is not cleared, so each call to
-    	/// SendPluToScale also sends the records of earlier calls. The running sender thread gets
-    	/// this same list, not a copy.
-    	/// </summary>
-    	private List<byte[]> bytedatas =new List<byte[]>();
-    	
     	private string tag = "dllmain";
     	 
         public Util()
@@ -587,10 +580,11 @@ if(isFirstElement)
             if (PluItemsList == null)
                 return;
             MessageCenter.getInstance().Log(tag, "begin to convert byte datas " + PluItemsList.Length);
+            // Each call gets its own list, which the sender thread it starts keeps.
+            List<byte[]> bytedatas = new List<byte[]>();
             for (int i = 0; i < PluItemsList.Length; i++)
             {
-                // Only index 0 gets the batch prefix. Because the list accumulates, later calls
-                // add records without any prefix.
+                // Only index 0 gets the batch prefix.
                 if (i == 0) {
                     bytedatas.Add(
                     BCSScaleSystem.GetInstance().encodePluItem(PluItemsList[i], true));

@@ -4,7 +4,7 @@ using System.IO;
 namespace DB3APIUS
 {
     /// <summary>
-    /// Process-wide log writer to &lt;BaseDirectory&gt;\Log\traces.log. The Log folder must already
+    /// Process-wide log writer to Log/traces.log under &lt;BaseDirectory&gt;. The Log folder must already
     /// exist, or the constructor throws on File.Create.
     /// </summary>
     internal class MessageCenter
@@ -41,7 +41,7 @@ namespace DB3APIUS
             lastLogFileName = "traces.log";
 
             //初始化日志文件名
-            filename = AppDomain.CurrentDomain.BaseDirectory + @"\" + appName + @"\" + lastLogFileName;
+            filename = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appName, lastLogFileName);
 
             //文件锁
             lock (_lock)
