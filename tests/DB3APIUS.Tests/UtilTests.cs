@@ -103,7 +103,11 @@ namespace DB3APIUS.Tests
             string failed = "BCSSocketThread Connection failed to 127.0.0.1";
             int before = LogCount(failed);
             new Util().SendPluToScale("127.0.0.1", items);
-            Assert.True(SpinWait.SpinUntil(() => LogCount(failed) > before, 15000), "no failure logged");
+            for (int waited = 0; LogCount(failed) == before; waited += 100)
+            {
+                Assert.True(waited < 15000, "no failure logged");
+                Thread.Sleep(100);
+            }
 
             TcpListener listener = new TcpListener(IPAddress.Loopback, 2000);
             listener.Start();
