@@ -170,7 +170,7 @@ if(isFirstElement)
                             catch (Exception e)
                             {
                             MessageCenter.getInstance().Log(tag, "45--" + e.Message);
-                            return new byte[1];
+                            return new byte[4];
                         }
                         }
                     case TYPE_RECSIZE:
@@ -257,8 +257,7 @@ if(isFirstElement)
                                 bytes[0] = 0;
                             }
                             // At most 8 digits fit once the point is removed. Longer input throws
-                            // on writing past bytes[4] and returns an empty array through the
-                            // outer catch.
+                            // on writing past bytes[4] and is sent as zero through the outer catch.
                             if (input.Length != 8)
                             {
                                 int zerolength = 8 - input.Length;
@@ -347,7 +346,9 @@ if(isFirstElement)
             catch (Exception e)
             {
                 MessageCenter.getInstance().Log(tag, "246--" + e.Message);
-                return new byte[0];
+                // A value that cannot be encoded is sent as zero in its field's full width, so the
+                // fields after it keep their places.
+                return new byte[type == TYPE_NUMERIC ? 5 : type == TYPE_DWORD ? 4 : type == TYPE_WORD ? 2 : 0];
             }
         }
 
@@ -432,12 +433,16 @@ if(isFirstElement)
         public void Run()
         {
             
-            // An empty address quietly sends nothing. IPAddress.Parse throws on a malformed
-            // address, and that would be on the background thread.
+            // An empty address quietly sends nothing. A malformed address is logged as a failed
+            // connection.
             if (scaleip == "")
                 return;
             bool success = false;
-            IPAddress address = IPAddress.Parse(scaleip);
+            if (!IPAddress.TryParse(scaleip, out IPAddress address))
+            {
+                MessageCenter.getInstance().Log(tag, "Connection failed to " + scaleip);
+                return;
+            }
             IPEndPoint endPoint = new IPEndPoint(address, scaleport);
             Socket socket = new Socket(address.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
             // Up to 3 connect attempts, 3 seconds apart. A failed attempt reaches Sleep and
@@ -466,17 +471,14 @@ if(isFirstElement)
             // Each Receive below blocks for at most 5000 ms and then throws a SocketException,
             // which the surrounding catch handles.
             socket.ReceiveTimeout = timeout;
-            socket.Send(headdata);
             try
             {
+                socket.Send(headdata);
                 byte[] receiving = new byte[1024];
-                // Any reply ends the wait; its content is not examined. A zero return, meaning the
-                // peer has closed, keeps looping until stopThread is set.
-                while (socket.Receive(receiving) <= 0)
-                {
-                    if (stopThread)
-                        break;
-                }
+                // Any reply ends the wait; its content is not examined. A zero return means the
+                // peer has closed, so no reply can come.
+                if (socket.Receive(receiving) <= 0)
+                    throw new IOException("Connection closed by the scale");
 
             }
             catch (Exception e)
@@ -514,11 +516,8 @@ if(isFirstElement)
 
 
                         byte[] receiving = new byte[1024];
-                        while (socket.Receive(receiving) <= 0)
-                        {
-                            if (stopThread)
-                                break;
-                        }
+                        if (socket.Receive(receiving) <= 0)
+                            throw new IOException("Connection closed by the scale");
 
                         timer.Stop();
 
@@ -532,11 +531,18 @@ if(isFirstElement)
                 }
             }
             // The tail is sent only while the socket reports connected. Connected reflects the
-            // last operation, so a closed peer may go unnoticed until Send throws.
-            if (socket.Connected)
-                socket.Send(taildata);
-            else
-                MessageCenter.getInstance().Log(tag, "Socket closed due to timeout");
+            // last operation, so a closed peer may go unnoticed until Send throws, which is logged.
+            try
+            {
+                if (socket.Connected)
+                    socket.Send(taildata);
+                else
+                    MessageCenter.getInstance().Log(tag, "Socket closed due to timeout");
+            }
+            catch (Exception e)
+            {
+                MessageCenter.getInstance().Log(tag, "89--Send data fail to " + scaleip + " ex: " + e.Message);
+            }
 
             try
             {

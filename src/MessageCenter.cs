@@ -14,12 +14,14 @@ namespace DB3APIUS
         public bool LOG_OFF = false;
         private static MessageCenter objMessageCenter=null;
         /// <summary>
-        /// The lazy singleton is not locked. The first call can come from the caller or from the
-        /// sender thread.
+        /// The lazy singleton is locked, because the first call can come from the caller or from
+        /// the sender thread.
         /// </summary>
         public static MessageCenter getInstance(){
-            if(objMessageCenter == null) {
-                objMessageCenter = new MessageCenter();
+            lock (_lock) {
+                if(objMessageCenter == null) {
+                    objMessageCenter = new MessageCenter();
+                }
             }
             return objMessageCenter;
         }
@@ -57,7 +59,7 @@ namespace DB3APIUS
         }
         /// <summary>
         /// Opens, appends one line and closes on every call. The shared lock keeps lines from
-        /// different threads from interleaving. {0:u} gives a sortable local time stamp.
+        /// different threads from interleaving. {0:u} gives a sortable UTC time stamp.
         /// </summary>
         public void Log(string tag, string message)
         {
@@ -76,7 +78,7 @@ namespace DB3APIUS
                 StreamWriter sw = new StreamWriter(filename, true);
 
                 //写入相关内容
-                sw.WriteLine(String.Format("{0:u} {1} {2}", DateTime.Now, tag, message));
+                sw.WriteLine(String.Format("{0:u} {1} {2}", DateTime.UtcNow, tag, message));
 
                 //刷新
                 sw.Flush();

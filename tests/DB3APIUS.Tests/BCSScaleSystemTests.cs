@@ -19,6 +19,9 @@ namespace DB3APIUS.Tests
             Assert.Equal(new byte[] { 0x03, 0x02, 0xc3, 0xbc }, scale.enCodingToByteArray("ü", BCSScaleSystem.TYPE_TEXT, 3));
             Assert.Equal(new byte[] { 0x03, 0x2c, 0x01, (byte)'a' }, scale.enCodingToByteArray(new string('a', 300), BCSScaleSystem.TYPE_LONGTEXT, 3).Take(4));
             Assert.Equal(new byte[] { 0x02, 0x00, 0xc3, 0xbc }, scale.enCodingToByteArray("ü", BCSScaleSystem.TYPE_LONGTEXT2));
+            // Too many digits for the field: zero in the field's full width, so the record keeps its layout.
+            Assert.Equal(new byte[4], scale.enCodingToByteArray(123456789, BCSScaleSystem.TYPE_RECNO));
+            Assert.Equal(new byte[5], scale.enCodingToByteArray("123456789", BCSScaleSystem.TYPE_NUMERIC));
         }
 
         [Fact]

@@ -74,6 +74,15 @@ namespace DB3APIUS.Tests
             return File.Exists(LogFile) ? File.ReadAllLines(LogFile).Count(l => l.Contains(text)) : 0;
         }
 
+        private static void WaitForLog(string text, int before)
+        {
+            for (int waited = 0; LogCount(text) == before; waited += 100)
+            {
+                Assert.True(waited < 15000, "not logged: " + text);
+                Thread.Sleep(100);
+            }
+        }
+
         [Fact]
         public void SendPluToScale_SendsEachCallsOwnBatch()
         {
@@ -103,11 +112,13 @@ namespace DB3APIUS.Tests
             string failed = "BCSSocketThread Connection failed to 127.0.0.1";
             int before = LogCount(failed);
             new Util().SendPluToScale("127.0.0.1", items);
-            for (int waited = 0; LogCount(failed) == before; waited += 100)
-            {
-                Assert.True(waited < 15000, "no failure logged");
-                Thread.Sleep(100);
-            }
+            WaitForLog(failed, before);
+
+            // An address that is not an IP address is logged as a failure, without a crash.
+            failed = "BCSSocketThread Connection failed to localhost";
+            before = LogCount(failed);
+            new Util().SendPluToScale("localhost", items);
+            WaitForLog(failed, before);
 
             TcpListener listener = new TcpListener(IPAddress.Loopback, 2000);
             listener.Start();
@@ -122,6 +133,14 @@ namespace DB3APIUS.Tests
                 // A header that is never answered: after the timeout no record is sent.
                 new Util().SendPluToScale("127.0.0.1", items);
                 Assert.Equal(Header, PlayScale(listener, false));
+
+                // A scale that closes after the header: the sender stops waiting at once.
+                string closed = "no headdata response received, timeout Connection closed by the scale";
+                before = LogCount(closed);
+                new Util().SendPluToScale("127.0.0.1", items);
+                using (TcpClient client = listener.AcceptTcpClient())
+                    client.GetStream().Read(new byte[11], 0, 11);
+                WaitForLog(closed, before);
             }
             finally
             {
