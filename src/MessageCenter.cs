@@ -27,9 +27,9 @@ namespace DB3APIUS
         }
 
         //默认log文件名
-        private string lastLogFileName = "";
+        private string logFileName = "";
 
-        private string appName = "Log";
+        private string logFolderName = "Log";
 
         private string filename = "";
 
@@ -40,10 +40,10 @@ namespace DB3APIUS
         public MessageCenter()
         {
             //log文件名
-            lastLogFileName = "traces.log";
+            logFileName = "traces.log";
 
             //初始化日志文件名
-            filename = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appName, lastLogFileName);
+            filename = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, logFolderName, logFileName);
 
             //文件锁
             lock (_lock)
