@@ -202,7 +202,7 @@ if(isFirstElement)
                         {
                             // The value is written as 4 bytes, low byte first. For example, 1404
                             // becomes 7C 05 00 00.
-                            byte[] bytes = new byte[4] { //bit 0-7
+                            return new byte[4] { //bit 0-7
                                    (byte)(int.Parse(input) & 0xff),
                                      //bit 8-15
                               (byte)((int.Parse(input)>>8) & 0xff),
@@ -211,7 +211,6 @@ if(isFirstElement)
                                      //bit 24-31
                               (byte)((int.Parse(input)>>24) & 0xff)
                              };
-                            return bytes;
                         }
                     case TYPE_BYTE:
                         {
@@ -278,10 +277,9 @@ if(isFirstElement)
                         {
                             // The value is written as 2 bytes, low byte first. For example, 300
                             // becomes 2C 01.
-                            byte[] bytes = new byte[2]{(byte)(int.Parse(input)&0xff),
+                            return new byte[2]{(byte)(int.Parse(input)&0xff),
                                 (byte)((int.Parse(input)>>8)&0xff)
                             };
-                            return bytes;
                         }
                     case TYPE_TEXT:
                         {
@@ -289,8 +287,7 @@ if(isFirstElement)
                             // An empty string is the font byte followed by a zero count.
                             if (input == "")
                             {
-                                byte[] bytes = { (byte)fontno, (byte)0x0 };
-                                return bytes;
+                                return new byte[] { (byte)fontno, 0x0 };
                             }
                             byte[] stringbytes = utf8.GetBytes(input);
                             byte[] encoding = new byte[2 + stringbytes.Length];
@@ -308,7 +305,7 @@ if(isFirstElement)
                         {
                             if (input == "")
                             {
-                                return new byte[]{ (byte)fontno, (byte)0x0, (byte)0x0 };
+                                return new byte[]{ (byte)fontno, 0x0, 0x0 };
                             }
                             byte[] stringbytes = utf8.GetBytes(input);
                             byte[] encoding = new byte[3 + stringbytes.Length];
@@ -509,7 +506,7 @@ if(isFirstElement)
                         // set and every later record is skipped, even when this Receive then
                         // succeeds.
                         System.Timers.Timer timer = new System.Timers.Timer(timeout);
-                        timer.Elapsed += new System.Timers.ElapsedEventHandler(timeOutStop);
+                        timer.Elapsed += timeOutStop;
                         timer.AutoReset = false;
                         timer.Enabled = true;
                         socket.Send(data[i]);
@@ -604,7 +601,7 @@ if(isFirstElement)
             MessageCenter.getInstance().Log(tag, "end of convert byte datas");
 MessageCenter.getInstance().Log(tag, "Begin to send items to Scale: " + ip);
             BCSSocketThread bCSSocketThread = new BCSSocketThread(ip, bytedatas);
-            Thread thread = new Thread(new ThreadStart(bCSSocketThread.Run));
+            Thread thread = new Thread(bCSSocketThread.Run);
             thread.Start();
 			// This is logged right after Start, not when sending has finished.
 			MessageCenter.getInstance().Log(tag, "End of sending items to Scale: " + ip);
