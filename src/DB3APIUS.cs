@@ -600,8 +600,8 @@ if(isFirstElement)
             }
             MessageCenter.getInstance().Log(tag, "end of convert byte datas");
 MessageCenter.getInstance().Log(tag, "Begin to send items to Scale: " + ip);
-            BCSSocketThread bCSSocketThread = new BCSSocketThread(ip, bytedatas);
-            Thread thread = new Thread(bCSSocketThread.Run);
+            BCSSocketThread socketThread = new BCSSocketThread(ip, bytedatas);
+            Thread thread = new Thread(socketThread.Run);
             thread.Start();
 			// This is logged right after Start, not when sending has finished.
 			MessageCenter.getInstance().Log(tag, "End of sending items to Scale: " + ip);

@@ -90,10 +90,10 @@ namespace DB3APIUS {
         /// </summary>
         public PluItem(string strs)
         {
-            string[] ss = strs.Split(',');
+            string[] fields = strs.Split(',');
             try
             {
-                for (int i = 0; i < ss.Length; i++)
+                for (int i = 0; i < fields.Length; i++)
                 {
                     switch (i)
                     {
@@ -101,109 +101,109 @@ namespace DB3APIUS {
                             // A blank field keeps the default, and an unparsable number becomes 0.
                             // Each value is parsed twice, which is harmless because parsing has no
                             // side effects.
-                            PLUNO = getintPropertyValue(ss[i]) == -1 ? PLUNO : getintPropertyValue(ss[i]);
+                            PLUNO = getintPropertyValue(fields[i]) == -1 ? PLUNO : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_GRPNO:
-                            GRPNO = getintPropertyValue(ss[i]) == -1 ? GRPNO : getintPropertyValue(ss[i]);
+                            GRPNO = getintPropertyValue(fields[i]) == -1 ? GRPNO : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_TAXNO:
-                            TAXNO = getintPropertyValue(ss[i]) == -1 ? TAXNO : getintPropertyValue(ss[i]);
+                            TAXNO = getintPropertyValue(fields[i]) == -1 ? TAXNO : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_BLCNO:
                             // String fields are stored untrimmed. Only a blank field keeps the
                             // default.
-                            BLCNO = getstringPropertyValue(ss[i]).Equals("") ? BLCNO : getstringPropertyValue(ss[i]);
+                            BLCNO = getstringPropertyValue(fields[i]).Equals("") ? BLCNO : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_STATUS:
-                            STATUS = getintPropertyValue(ss[i]) == -1 ? STATUS : getintPropertyValue(ss[i]);
+                            STATUS = getintPropertyValue(fields[i]) == -1 ? STATUS : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_MARK:
-                            MARK = getintPropertyValue(ss[i]) == -1 ? MARK : getintPropertyValue(ss[i]);
+                            MARK = getintPropertyValue(fields[i]) == -1 ? MARK : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_WTUNIT:
-                            WTUNIT = getintPropertyValue(ss[i]) == -1 ? WTUNIT : getintPropertyValue(ss[i]);
+                            WTUNIT = getintPropertyValue(fields[i]) == -1 ? WTUNIT : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_SLPRC:
-                            SLPRC = getstringPropertyValue(ss[i]).Equals("") ? SLPRC : getstringPropertyValue(ss[i]);
+                            SLPRC = getstringPropertyValue(fields[i]).Equals("") ? SLPRC : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_MAXSLPRC:
-                            MAXSLPRC = getstringPropertyValue(ss[i]).Equals("") ? MAXSLPRC : getstringPropertyValue(ss[i]);
+                            MAXSLPRC = getstringPropertyValue(fields[i]).Equals("") ? MAXSLPRC : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_CSPRC:
-                            CSPRC = getstringPropertyValue(ss[i]).Equals("") ? CSPRC : getstringPropertyValue(ss[i]);
+                            CSPRC = getstringPropertyValue(fields[i]).Equals("") ? CSPRC : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_VIPPRC:
-                            VIPPRC = getstringPropertyValue(ss[i]).Equals("") ? VIPPRC : getstringPropertyValue(ss[i]);
+                            VIPPRC = getstringPropertyValue(fields[i]).Equals("") ? VIPPRC : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_LFMT:
-                            LFMT = getintPropertyValue(ss[i]) == -1 ? LFMT : getintPropertyValue(ss[i]);
+                            LFMT = getintPropertyValue(fields[i]) == -1 ? LFMT : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_F1F2:
-                            F1F2 = getstringPropertyValue(ss[i]).Equals("") ? F1F2 : getstringPropertyValue(ss[i]);
+                            F1F2 = getstringPropertyValue(fields[i]).Equals("") ? F1F2 : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_ITEMCODE:
-                            ITEMCODE = getstringPropertyValue(ss[i]).Equals("") ? ITEMCODE : getstringPropertyValue(ss[i]);
+                            ITEMCODE = getstringPropertyValue(fields[i]).Equals("") ? ITEMCODE : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_BCDTYP:
-                            BCDTYP = getintPropertyValue(ss[i]) == -1 ? BCDTYP : getintPropertyValue(ss[i]);
+                            BCDTYP = getintPropertyValue(fields[i]) == -1 ? BCDTYP : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_BCDFMT:
-                            BCDFMT = getintPropertyValue(ss[i]) == -1 ? BCDFMT : getintPropertyValue(ss[i]);
+                            BCDFMT = getintPropertyValue(fields[i]) == -1 ? BCDFMT : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_TAGNO:
-                            TAGNO = getintPropertyValue(ss[i]) == -1 ? TAGNO : getintPropertyValue(ss[i]);
+                            TAGNO = getintPropertyValue(fields[i]) == -1 ? TAGNO : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_TARE:
-                            TARE = getintPropertyValue(ss[i]) == -1 ? TARE : getintPropertyValue(ss[i]);
+                            TARE = getintPropertyValue(fields[i]) == -1 ? TARE : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_QTY:
-                            QTY = getintPropertyValue(ss[i]) == -1 ? QTY : getintPropertyValue(ss[i]);
+                            QTY = getintPropertyValue(fields[i]) == -1 ? QTY : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_NQTY:
-                            NQTY = getstringPropertyValue(ss[i]).Equals("") ? NQTY : getstringPropertyValue(ss[i]);
+                            NQTY = getstringPropertyValue(fields[i]).Equals("") ? NQTY : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_VDAY:
-                            VDAY = getintPropertyValue(ss[i]) == -1 ? VDAY : getintPropertyValue(ss[i]);
+                            VDAY = getintPropertyValue(fields[i]) == -1 ? VDAY : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_SDAY:
-                            SDAY = getintPropertyValue(ss[i]) == -1 ? SDAY : getintPropertyValue(ss[i]);
+                            SDAY = getintPropertyValue(fields[i]) == -1 ? SDAY : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_STIME:
-                            STIM = getintPropertyValue(ss[i]) == -1 ? STIM : getintPropertyValue(ss[i]);
+                            STIM = getintPropertyValue(fields[i]) == -1 ? STIM : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_PDAY:
-                            PDAY = getintPropertyValue(ss[i]) == -1 ? PDAY : getintPropertyValue(ss[i]);
+                            PDAY = getintPropertyValue(fields[i]) == -1 ? PDAY : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_PTIME:
-                            PTIM = getintPropertyValue(ss[i]) == -1 ? PTIM : getintPropertyValue(ss[i]);
+                            PTIM = getintPropertyValue(fields[i]) == -1 ? PTIM : getintPropertyValue(fields[i]);
                             break;
                         // EANDATA is stored here, but encodePluItem does not write it.
                         case INDEX_EANDATA:
-                            EANDATA = getstringPropertyValue(ss[i]).Equals("") ? EANDATA : getstringPropertyValue(ss[i]);
+                            EANDATA = getstringPropertyValue(fields[i]).Equals("") ? EANDATA : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_ADDR:
-                            ADDR = getstringPropertyValue(ss[i]).Equals("") ? ADDR : getstringPropertyValue(ss[i]);
+                            ADDR = getstringPropertyValue(fields[i]).Equals("") ? ADDR : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_PLUNAME:
-                            PLUNAME = getstringPropertyValue(ss[i]).Equals("") ? PLUNAME : getstringPropertyValue(ss[i]);
+                            PLUNAME = getstringPropertyValue(fields[i]).Equals("") ? PLUNAME : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_INGRE:
-                            INGRE = getstringPropertyValue(ss[i]).Equals("") ? INGRE : getstringPropertyValue(ss[i]);
+                            INGRE = getstringPropertyValue(fields[i]).Equals("") ? INGRE : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_DSC:
-                            DSC = getstringPropertyValue(ss[i]).Equals("") ? DSC : getstringPropertyValue(ss[i]);
+                            DSC = getstringPropertyValue(fields[i]).Equals("") ? DSC : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_CONTENT:
-                            CONTENT = getstringPropertyValue(ss[i]).Equals("") ? CONTENT : getstringPropertyValue(ss[i]);
+                            CONTENT = getstringPropertyValue(fields[i]).Equals("") ? CONTENT : getstringPropertyValue(fields[i]);
                             break;
                         case INDEX_PLUFONT:
-                            PLUFONT = getintPropertyValue(ss[i]) == -1 ? PLUFONT : getintPropertyValue(ss[i]);
+                            PLUFONT = getintPropertyValue(fields[i]) == -1 ? PLUFONT : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_INGREFONT:
-                            INGREFONT = getintPropertyValue(ss[i]) == -1 ? INGREFONT : getintPropertyValue(ss[i]);
+                            INGREFONT = getintPropertyValue(fields[i]) == -1 ? INGREFONT : getintPropertyValue(fields[i]);
                             break;
                         case INDEX_DSCFONT:
-                            DSCFONT = getintPropertyValue(ss[i]) == -1 ? DSCFONT : getintPropertyValue(ss[i]);
+                            DSCFONT = getintPropertyValue(fields[i]) == -1 ? DSCFONT : getintPropertyValue(fields[i]);
                             break;
                     }
                 }
